@@ -85,8 +85,9 @@ public class CyberDogController : MonoBehaviour
 	{
 		// mGUI is only set by AssignGUI, which CyberDogSpawner sends right after spawning.
 		mGUI.window[12].SetActive(true);
-		// CyberDogSpawner reads this flag to skip spawning on the same day.
+		// CyberDogSpawner reads this flag and the day to skip spawning for the rest of the day.
 		PlayerPrefs.SetInt("IsCyberWasCaught", 1);
+		PlayerPrefs.SetInt("LastDay", System.DateTime.Now.Day);
 		// Destroying the dog right away keeps CatchMe from firing again on later frames.
 		Destroy(gameObject);
 	}

@@ -19,8 +19,8 @@ public class CyberDogSpawner : MonoBehaviour
 		lastDay = PlayerPrefs.GetInt("LastDay");
 		isCyberDogWasCaught = PlayerPrefs.GetInt("IsCyberWasCaught");
 
-		// Only the day of the month is compared. On a different day the stored caught flag is
-		// ignored.
+		// CatchMe stores the day of the month with the caught flag. Only that day is compared, so on
+		// any other day the stored flag is ignored.
 		if(day != lastDay)
 		{
 			isCyberDogWasCaught = 0;

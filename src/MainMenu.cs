@@ -333,7 +333,7 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	public void Button_Close_Settings(){
-		mGUI.window[1].SetActive(true);
+		mGUI.window[0].SetActive(true);
 		mGUI.Window_Settings();
 	}
 
