@@ -19,30 +19,20 @@ public static class Art {
 		Sprite("Sprites/ConfCircle");
 	}
 
-	static string LastSegment(string path) {
-		return path.Substring(path.LastIndexOf('/') + 1);
-	}
-
+	// Unnamed assets take the last part of their path as name.
 	static void Texture(string path) {
-		Texture2D texture = new Texture2D(1, 1);
-		texture.name = LastSegment(path);
-		World.RegisterResource(path, texture);
+		World.RegisterResource(path, new Texture2D(1, 1));
 	}
 
 	static void Material(string path) {
-		Material material = new Material(Shader.Find("Standard"));
-		material.name = LastSegment(path);
-		World.RegisterResource(path, material);
+		World.RegisterResource(path, new Material(Shader.Find("Standard")));
 	}
 
 	static void Sound(string path) {
-		World.RegisterResource(path, AudioClip.Create(LastSegment(path), 22050, 1, 44100, false));
+		World.RegisterResource(path, AudioClip.Create("", 22050, 1, 44100, false));
 	}
 
 	static void Sprite(string path) {
-		Texture2D texture = new Texture2D(1, 1);
-		Sprite sprite = UnityEngine.Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
-		sprite.name = LastSegment(path);
-		World.RegisterResource(path, sprite);
+		World.RegisterResource(path, UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)));
 	}
 }

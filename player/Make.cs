@@ -18,12 +18,6 @@ public static class Make {
 		return go;
 	}
 
-	public static GameObject[] Windows(string prefix, int count, Transform parent) {
-		GameObject[] result = new GameObject[count];
-		for (int i = 0; i < count; i++) result[i] = Obj(prefix + " " + i, parent);
-		return result;
-	}
-
 	public static Text[] Labels(string prefix, int count, Transform parent) {
 		Text[] result = new Text[count];
 		for (int i = 0; i < count; i++) result[i] = Obj(prefix + " " + i, parent).AddComponent<Text>();

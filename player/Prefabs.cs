@@ -1,4 +1,5 @@
-// The prefabs the scripts load by path, each built with the parts the scripts look up.
+// The prefabs the scripts load by path, each built with the parts the scripts look up; Instantiate names
+// each copy after its prefab, so the builders' own root names do not matter.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
@@ -8,15 +9,15 @@ public static class Prefabs {
 
 	public static void RegisterAll() {
 		for (int b = 0; b < Breeds; b++) {
-			Register("Prefabs/Singleplayer/Dogs/SP_Dog_" + b, HomeDog);
-			Register("Prefabs/Shop/DummyDog_" + b, name => Animated(Dog(name, "headSlot")));
-			Register("Prefabs/MainMenu/MainMenuDogNew_" + b, name => Animated(Dog(name, "headSlot")));
-			for (int m = 0; m < 3; m++) Register("Prefabs/Singleplayer/Minigame_" + m + "/Minigame_Dog_" + b, MinigameDog);
-			Register("Prefabs/OnLine/Dogs/OnLine_Dog_" + b, TownDog);
-			Register("Prefabs/OnLine/Arena/OnLine_Dog_" + b, ArenaDog);
+			World.RegisterPrefab("Prefabs/Singleplayer/Dogs/SP_Dog_" + b, HomeDog);
+			World.RegisterPrefab("Prefabs/Shop/DummyDog_" + b, () => Animated(Dog("headSlot")));
+			World.RegisterPrefab("Prefabs/MainMenu/MainMenuDogNew_" + b, () => Animated(Dog("headSlot")));
+			for (int m = 0; m < 3; m++) World.RegisterPrefab("Prefabs/Singleplayer/Minigame_" + m + "/Minigame_Dog_" + b, MinigameDog);
+			World.RegisterPrefab("Prefabs/OnLine/Dogs/OnLine_Dog_" + b, TownDog);
+			World.RegisterPrefab("Prefabs/OnLine/Arena/OnLine_Dog_" + b, ArenaDog);
 		}
-		Register("Prefabs/Singleplayer/Dogs/SP_Dog_Cyber", name => Wanderer(name).AddComponent<CyberDogController>().gameObject);
-		Register("Prefabs/Singleplayer/Dogs/SP_NeighbourDog_0", name => Wanderer(name).AddComponent<NeighbourDogController>().gameObject);
+		World.RegisterPrefab("Prefabs/Singleplayer/Dogs/SP_Dog_Cyber", () => Wanderer().AddComponent<CyberDogController>().gameObject);
+		World.RegisterPrefab("Prefabs/Singleplayer/Dogs/SP_NeighbourDog_0", () => Wanderer().AddComponent<NeighbourDogController>().gameObject);
 
 		Items("Prefabs/Shop/Hats/ShopHat_", 6);
 		Items("Prefabs/Shop/Glasses/ShopGlasses_", 6);
@@ -25,14 +26,14 @@ public static class Prefabs {
 		Items("Prefabs/Shop/Kennels/Kennel_", 4);
 		Items("Prefabs/Singleplayer/Kennels/Kennel_", 4);
 		Items("Prefabs/Singleplayer/Food/Food_", 4);
-		Register("Prefabs/Singleplayer/Trails/Trail_0", name => new GameObject(name));
-		for (int t = 1; t < 4; t++) Register("Prefabs/Singleplayer/Trails/Trail_" + t, name => {
-			GameObject trail = new GameObject(name);
+		World.RegisterPrefab("Prefabs/Singleplayer/Trails/Trail_0", () => new GameObject("item"));
+		for (int t = 1; t < 4; t++) World.RegisterPrefab("Prefabs/Singleplayer/Trails/Trail_" + t, () => {
+			GameObject trail = new GameObject("trail");
 			trail.AddComponent<ParticleSystem>();
 			return trail;
 		});
-		Register("Prefabs/Singleplayer/Minigame_2/Obstacle", name => {
-			GameObject obstacle = new GameObject(name);
+		World.RegisterPrefab("Prefabs/Singleplayer/Minigame_2/Obstacle", () => {
+			GameObject obstacle = new GameObject("obstacle");
 			obstacle.AddComponent<Minigame_2_Obstacle>();
 			BoxCollider box = obstacle.AddComponent<BoxCollider>();
 			box.isTrigger = true;
@@ -41,18 +42,13 @@ public static class Prefabs {
 		});
 	}
 
-	static void Register(string path, System.Func<string, GameObject> build) {
-		string name = path.Substring(path.LastIndexOf('/') + 1);
-		World.RegisterPrefab(path, () => build(name));
-	}
-
 	static void Items(string prefix, int count) {
-		for (int i = 0; i < count; i++) Register(prefix + i, name => new GameObject(name));
+		for (int i = 0; i < count; i++) World.RegisterPrefab(prefix + i, () => new GameObject("item"));
 	}
 
 	// root -> "body" (skinned renderer) and the puppy bones down to the head slot and the spine slot
-	static GameObject Dog(string name, string headSlot) {
-		GameObject root = new GameObject(name);
+	static GameObject Dog(string headSlot) {
+		GameObject root = new GameObject("dog");
 		Make.Obj("body", root.transform).AddComponent<SkinnedMeshRenderer>();
 		Transform bone = root.transform;
 		foreach (string part in new[] { "cu_puppy_spine", "cu_puppy_spine1", "cu_puppy_spine2", "cu_puppy_neck0", "cu_puppy_neck1", "cu_puppy_head", headSlot })
@@ -66,8 +62,8 @@ public static class Prefabs {
 		return dog;
 	}
 
-	static GameObject HomeDog(string name) {
-		GameObject dog = Dog(name, "headSlot");
+	static GameObject HomeDog() {
+		GameObject dog = Dog("headSlot");
 		SP_DogController controller = dog.AddComponent<SP_DogController>();
 		controller.headSlot = dog.transform.Find("cu_puppy_spine/cu_puppy_spine1/cu_puppy_spine2/cu_puppy_neck0/cu_puppy_neck1/cu_puppy_head/headSlot");
 		controller.spineSlot = dog.transform.Find("cu_puppy_spine/cu_puppy_spine1/spineSlot");
@@ -75,20 +71,20 @@ public static class Prefabs {
 		return Animated(dog);
 	}
 
-	static GameObject Wanderer(string name) {
-		GameObject dog = Animated(Dog(name, "headSlot"));
+	static GameObject Wanderer() {
+		GameObject dog = Animated(Dog("headSlot"));
 		dog.AddComponent<NavMeshAgent>().speed = 2f;
 		return dog;
 	}
 
-	static GameObject MinigameDog(string name) {
-		GameObject dog = Animated(Dog(name, "HeadSlot"));
+	static GameObject MinigameDog() {
+		GameObject dog = Animated(Dog("HeadSlot"));
 		dog.AddComponent<CharacterController>();
 		return dog;
 	}
 
-	static GameObject OnlineDog(string name) {
-		GameObject dog = Dog(name, "HeadSlot");
+	static GameObject OnlineDog() {
+		GameObject dog = Dog("HeadSlot");
 		PhotonView view = dog.AddComponent<PhotonView>();
 		Animator animator = dog.AddComponent<Animator>();
 		view.ObservedComponents = new List<Component> { dog.transform, animator };
@@ -98,14 +94,14 @@ public static class Prefabs {
 		return dog;
 	}
 
-	static GameObject TownDog(string name) {
-		GameObject dog = OnlineDog(name);
+	static GameObject TownDog() {
+		GameObject dog = OnlineDog();
 		dog.AddComponent<OnLine_Dog_Init>();
 		return dog;
 	}
 
-	static GameObject ArenaDog(string name) {
-		GameObject dog = OnlineDog(name);
+	static GameObject ArenaDog() {
+		GameObject dog = OnlineDog();
 		dog.AddComponent<Online_Arena_PlayerInit>();
 		return dog;
 	}

@@ -133,24 +133,12 @@ public static class PhotonNetwork {
 			return;
 		}
 		JsonObject data = new JsonObject { ["k"] = "rpc", ["view"] = view.viewID, ["m"] = method, ["args"] = Wire.Args(args) };
-		switch (target) {
-			case PhotonTargets.All:
-			case PhotonTargets.AllBuffered:
-				view.Execute(method, args);
-				Raise("others", target == PhotonTargets.AllBuffered, data);
-				break;
-			case PhotonTargets.Others:
-			case PhotonTargets.OthersBuffered:
-				Raise("others", target == PhotonTargets.OthersBuffered, data);
-				break;
-			case PhotonTargets.MasterClient:
-				if (isMasterClient) view.Execute(method, args);
-				else Raise("master", false, data);
-				break;
-			default:
-				Raise("all", target == PhotonTargets.AllBufferedViaServer, data);
-				break;
+		if (target == PhotonTargets.AllViaServer) {
+			Raise("all", false, data);
+			return;
 		}
+		view.Execute(method, args);
+		Raise("others", target == PhotonTargets.AllBuffered, data);
 	}
 
 	static void Raise(string to, bool buffered, JsonObject data) {

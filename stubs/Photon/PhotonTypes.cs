@@ -14,13 +14,13 @@ public class PhotonPlayer {
 	}
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, AllBuffered, AllViaServer }
 
 public enum ClientState { ConnectingToMasterserver, ConnectedToMaster, Joining, Joined, Disconnected }
 
 public enum ConnectionState { Disconnected, Connecting, Connected }
 
-public enum DisconnectCause { ExceptionOnConnect, MaxCcuReached }
+public enum DisconnectCause { ExceptionOnConnect }
 
 public class RoomOptions {
 	public byte MaxPlayers;

@@ -7,15 +7,9 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 
 public class PhotonView : UnityEngine.MonoBehaviour {
-	static readonly List<PhotonView> all = new List<PhotonView>();
-
 	public int viewID;
 	public List<Component> ObservedComponents = new List<Component>();
 	internal int ownerId;
-
-	public PhotonView() {
-		all.Add(this);
-	}
 
 	public bool isMine {
 		get { return ownerId == 0 ? PhotonNetwork.isMasterClient : ownerId == PhotonNetwork.LocalActor; }
@@ -26,8 +20,7 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 	}
 
 	internal static List<PhotonView> Live() {
-		all.RemoveAll(v => v == null);
-		return all.Where(v => v.viewID != 0).ToList();
+		return World.components.OfType<PhotonView>().Where(v => v != null && v.viewID != 0).ToList();
 	}
 
 	internal static PhotonView Find(int viewID) {

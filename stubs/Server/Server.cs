@@ -107,7 +107,7 @@ static class Server {
 			string line = new JsonObject { ["op"] = "ev", ["from"] = c.Actor, ["data"] = data }.ToJsonString();
 			string to = (string)msg["to"];
 			foreach (Client m in c.Room.Members.ToList()) {
-				if (to == "all" || (to == "others" && m != c) || (to == "master" && m == c.Room.Members[0])) SendLine(m, line);
+				if (to == "all" || m != c) SendLine(m, line);
 			}
 			if ((bool)msg["buf"]) c.Room.Buffer.Add((c.Actor, line));
 		}

@@ -86,8 +86,6 @@ namespace UnityEngine
 		}
 		public void SetActive(bool value) { active = value; }
 
-		public IEnumerable<GameObject> Children { get { return transform.children.Select(t => t.gameObject); } }
-
 		void Attach(Component c)
 		{
 			c.gameObject = this;
@@ -120,17 +118,17 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-		/// <summary>This object first, then its children depth-first; active objects only unless includeInactive.</summary>
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		/// <summary>This object first, then its children depth-first; active objects only.</summary>
+		public T GetComponentInChildren<T>()
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 				return default(T);
 			T found = GetComponent<T>();
 			if (found != null)
 				return found;
 			foreach (Transform child in transform.children)
 			{
-				found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+				found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null)
 					return found;
 			}
@@ -177,7 +175,7 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
@@ -201,7 +199,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}

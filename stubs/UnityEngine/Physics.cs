@@ -15,17 +15,12 @@ namespace UnityEngine
 
 		internal void Bounds(out Vector3 min, out Vector3 max)
 		{
-			Vector3 scale = Scale(transform);
+			Vector3 scale = transform.lossyScale;
 			Vector3 mid = transform.position + Vector3.Scale(scale, center);
 			Vector3 half = Vector3.Scale(scale, Extents);
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 			min = mid - half;
 			max = mid + half;
-		}
-
-		static Vector3 Scale(Transform t)
-		{
-			return t.parent == null ? t.localScale : Vector3.Scale(Scale(t.parent), t.localScale);
 		}
 
 		internal bool Overlaps(Collider other)

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		/// <summary>World.FrameTime scaled by timeScale.</summary>
 		public static float deltaTime { get { return World.FrameTime * timeScale; } }
-		public static float time { get { return (float)World.time; } }
 		public static float timeSinceLevelLoad { get { return (float)World.sinceLevelLoad; } }
 	}
 
@@ -146,17 +145,10 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-		public static void DeleteKey(string key)
-		{
-			values.Remove(key);
-			Save();
-		}
 
 		public static void DeleteAll()
 		{

@@ -186,10 +186,7 @@ namespace UnityEngine
 			sinceLevelLoad = 0;
 			sceneBuilders[name]();
 			foreach (AsyncOperation operation in loading)
-			{
-				operation.isDone = true;
 				operation.progress = 1f;
-			}
 			loading.Clear();
 			SceneManager.RaiseLoaded(new Scene(name, sceneNames.IndexOf(name)), LoadSceneMode.Single);
 		}
@@ -394,7 +391,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get; internal set; }
 		/// <summary>0 when asked, 0.9 while an async load waits a frame, 1 once loaded.</summary>
 		public float progress { get; internal set; }
 	}
