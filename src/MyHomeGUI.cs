@@ -547,6 +547,7 @@ public class MyHomeGUI : MonoBehaviour
 
         // The barber shares label 49 with the shop's buy caption.
         label[49].text = LanguageManager.shopText[5];
+        shopManager.SendMessage("UpdateMoney");
     }
 
     public void Button_Barber_Close()

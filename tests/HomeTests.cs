@@ -99,8 +99,8 @@ public class HomeTests {
 
 	[Fact] // job 11
 	public void BarberSellsSkinsAndTrails() {
-		Play.Home(() => ObscuredPrefs.SetInt("PlayerMoney", 300));
-		string[] s = Play.Screen("press Button_Show_Menu", "press Button_Barber_Open", "wait 0.2", "press Button_Barber_Skins",
+		Play.Home(() => ObscuredPrefs.SetInt("PlayerMoney", 200));
+		string[] s = Play.Screen("press Button_Cyber_Dog_Reward", "press Button_Show_Menu", "press Button_Barber_Open", "wait 0.2", "press Button_Barber_Skins",
 			"wait 0.2", "press Button_Barber_Skin_Choose 5", "wait 0.2");
 		Assert.Contains("label 33: 300$", s);
 		Assert.Contains("label 34: 250$", s);
