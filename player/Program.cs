@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -45,6 +46,9 @@ public static class Program {
 				PacedStep();
 			}
 		}
+		// Leaving the game takes its focus, as the engine tells every active behaviour.
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(b => b.gameObject).Distinct().ToList())
+			go.SendMessage("OnApplicationFocus", false, SendMessageOptions.DontRequireReceiver);
 		Console.Out.Flush();
 		Environment.Exit(0);
 		return 0;

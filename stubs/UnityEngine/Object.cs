@@ -150,14 +150,15 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Send(methodName, new object[0]); }
 		public void SendMessage(string methodName, object value) { Send(methodName, new[] { value }); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, new[] { value }, options); }
 
-		void Send(string methodName, object[] args)
+		void Send(string methodName, object[] args, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
 			if (activeInHierarchy)
 				foreach (Component c in components.ToArray())
 					received |= Messages.Invoke(c, methodName, args);
-			if (!received)
+			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -185,6 +186,8 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public enum Space { World, Self }
 
