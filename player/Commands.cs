@@ -99,6 +99,7 @@ public static class Commands {
 		bool effects = camera != null && camera.GetComponent<UnityStandardAssets.ImageEffects.Antialiasing>().enabled;
 		screen.Append(string.Format("graphics: quality {0}, effects {1}, sound {2}\n",
 			QualitySettings.GetQualityLevel(), effects ? "on" : "off", AudioListener.volume > 0 ? "on" : "off"));
+		if (camera != null) screen.Append(At(camera.gameObject)).Append('\n');
 		foreach (GameObject go in Hierarchy()) {
 			string name = go.name;
 			string lower = name.ToLowerInvariant();
@@ -114,16 +115,46 @@ public static class Commands {
 				screen.Append(name).Append(": ").Append(image.fillAmount.ToString("0.00", Inv)).Append('\n');
 			Animator animator = go.GetComponent<Animator>();
 			if (animator != null) {
-				Vector3 p = go.transform.position;
-				screen.Append(string.Format(Inv, "{0} at ({1:0.0}, {2:0.0}, {3:0.0})", name, p.x, p.y, p.z));
+				screen.Append(At(go));
 				string[] on = animator.parameters
 					.Where(a => a.type == AnimatorControllerParameterType.Bool && animator.GetBool(a.name))
 					.Select(a => a.name).ToArray();
 				if (on.Length > 0) screen.Append(" [").Append(string.Join(", ", on)).Append(']');
 				screen.Append('\n');
+			} else if (name.EndsWith("(Clone)")) {
+				screen.Append(At(go));
+				if (go.transform.parent != null) screen.Append(" under ").Append(Owner(go.transform.parent.gameObject));
+				screen.Append('\n');
 			}
+			foreach (Renderer renderer in go.GetComponents<Renderer>()) {
+				string[] materials = renderer.materials.Where(m => m != null).Select(Describe).ToArray();
+				if (materials.Length > 0) screen.Append(Owner(go)).Append(": ").Append(string.Join(", ", materials)).Append('\n');
+			}
+			ParticleSystem particles = go.GetComponent<ParticleSystem>();
+			if (particles != null) screen.Append(Owner(go)).Append(particles.emission.enabled ? ": emitting\n" : ": not emitting\n");
+			AudioSource audio = go.GetComponent<AudioSource>();
+			if (audio != null && audio.isPlaying) screen.Append(Owner(go)).Append(": playing ").Append(audio.clip.name).Append('\n');
 		}
 		return screen.ToString().TrimEnd('\n');
+	}
+
+	static string At(GameObject go) {
+		Vector3 p = go.transform.position;
+		return string.Format(Inv, "{0} at ({1:0.0}, {2:0.0}, {3:0.0})", go.name, p.x, p.y, p.z);
+	}
+
+	// The object's name, with the root it belongs to when it is a part.
+	static string Owner(GameObject go) {
+		Transform root = go.transform;
+		while (root.parent != null) root = root.parent;
+		return root == go.transform ? go.name : go.name + " of " + root.name;
+	}
+
+	// A material's name and the textures set on it, by slot.
+	static string Describe(Material material) {
+		string[] slots = material.GetTexturePropertyNames().Where(slot => material.GetTexture(slot) != null)
+			.Select(slot => slot + " " + material.GetTexture(slot).name).ToArray();
+		return (material.name == "" ? "unnamed" : material.name) + (slots.Length > 0 ? " [" + string.Join(", ", slots) + "]" : "");
 	}
 
 	static void AppendText(StringBuilder screen, string name, string text) {

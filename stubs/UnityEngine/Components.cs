@@ -148,6 +148,7 @@ namespace UnityEngine
 
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
+		public string[] GetTexturePropertyNames() { return textures.Keys.ToArray(); }
 	}
 
 	public class Shader : Object
