@@ -25,10 +25,6 @@ public static partial class Scenes {
 		foreach (int i in indices) items[i].transform.SetParent(parent.transform, false);
 	}
 
-	static void Put(GameObject[] items, GameObject parent, params int[] indices) {
-		foreach (int i in indices) items[i].transform.SetParent(parent.transform, false);
-	}
-
 	static TextMesh WorldText(string name, Vector3 position) {
 		return Make.Obj(name, position).AddComponent<TextMesh>();
 	}

@@ -26,16 +26,16 @@ public static class LanguageManager {
 	};
 
 	public static string[] menuText = {
-		"New Game",
-		"Continue",
-		"Settings",
-		"Graphics",
-		"Sound",
-		"Back",
-		"Play",
-		"Enter your dog's name",
-		"Please enter a name.",
-		"Do you want to quit?",
+		"",
+		"",
+		"",
+		"",
+		"",
+		"",
+		"",
+		"",
+		"",
+		"",
 		"Quit"
 	};
 
@@ -81,7 +81,7 @@ public static class LanguageManager {
 		"You lost!",
 		"Draw!",
 		"Your opponent left the game.",
-		"Choose your sign",
+		"",
 		"Internet connection needed",
 		"You can't do it",
 		"Players: ",

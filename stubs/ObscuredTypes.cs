@@ -14,7 +14,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.value; }
 		public static ObscuredInt operator ++(ObscuredInt i) { return new ObscuredInt(i.value + 1); }
-		public static ObscuredInt operator --(ObscuredInt i) { return new ObscuredInt(i.value - 1); }
 
 		public override string ToString() { return value.ToString(); }
 	}
@@ -41,21 +40,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool value) { return value.value; }
-
-		public override string ToString() { return value.ToString(); }
 	}
 
 	[Serializable]
 	public sealed class ObscuredString
 	{
-		readonly string value;
-
-		ObscuredString(string value) { this.value = value; }
-
-		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
-		public static implicit operator string(ObscuredString value) { return value?.value; }
-
-		public override string ToString() { return value; }
 	}
 
 	public static class ObscuredPrefs

@@ -17,18 +17,13 @@ public static class PhotonNetwork {
 	static readonly SortedDictionary<int, PhotonPlayer> room = new SortedDictionary<int, PhotonPlayer>();
 	static int localActor = -1;
 	static int lastViewNumber;
-	static bool disconnectedPending;
 	static int frame;
 	static string localName = "";
 	static readonly Dictionary<int, string> lastSync = new Dictionary<int, string>();
 
 	public static string playerName {
 		get { return localName; }
-		set {
-			localName = value ?? "";
-			if (room.TryGetValue(localActor, out PhotonPlayer me)) me.name = localName;
-			if (conn != null) conn.Send(new JsonObject { ["op"] = "name", ["name"] = localName });
-		}
+		set { localName = value ?? ""; }
 	}
 
 	public static ClientState connectionStateDetailed {
@@ -72,7 +67,6 @@ public static class PhotonNetwork {
 	public static void Disconnect() {
 		if (conn == null) return;
 		Drop();
-		disconnectedPending = true;
 	}
 
 	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers) {
@@ -154,10 +148,6 @@ public static class PhotonNetwork {
 
 	// Runs on the main thread at the start of every frame.
 	static void Pump() {
-		if (disconnectedPending) {
-			disconnectedPending = false;
-			Callback("OnDisconnectedFromPhoton");
-		}
 		Connection c = conn;
 		while (c != null && c == conn && c.Inbox.TryDequeue(out JsonObject msg)) Handle(msg);
 		if (c != null && c == conn && state == ClientState.Joined && ++frame % 3 == 0) SendSync();
@@ -175,46 +165,38 @@ public static class PhotonNetwork {
 				break;
 			case "connectFailed":
 				Drop();
-				Callback("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+				Callback("OnFailedToConnectToPhoton");
 				break;
 			case "closed":
 				Drop();
-				Callback("OnDisconnectedFromPhoton");
 				break;
 			case "joinFailed":
 				state = ClientState.ConnectedToMaster;
-				Callback("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" });
+				Callback("OnPhotonRandomJoinFailed");
 				break;
 			case "joined":
 				localActor = (int)msg["actor"];
 				lastViewNumber = 0;
 				lastSync.Clear();
 				room.Clear();
-				foreach (JsonNode p in msg["players"].AsArray()) room[(int)p["id"]] = new PhotonPlayer((int)p["id"], (string)p["name"]);
+				foreach (JsonNode p in msg["players"].AsArray()) room[(int)p["id"]] = new PhotonPlayer((int)p["id"]);
 				state = ClientState.Joined;
-				if ((bool)msg["created"]) Callback("OnCreatedRoom");
 				Callback("OnJoinedRoom");
 				break;
 			case "enter": {
-				PhotonPlayer p = new PhotonPlayer((int)msg["id"], (string)msg["name"]);
+				PhotonPlayer p = new PhotonPlayer((int)msg["id"]);
 				room[p.ID] = p;
 				lastSync.Clear();
-				Callback("OnPhotonPlayerConnected", p);
 				break;
 			}
 			case "left": {
 				int id = (int)msg["id"];
-				if (!room.TryGetValue(id, out PhotonPlayer p)) break;
-				room.Remove(id);
+				if (!room.Remove(id)) break;
 				foreach (PhotonView v in PhotonView.Live()) {
 					if (v.ownerId == id) UnityEngine.Object.Destroy(v.gameObject);
 				}
-				Callback("OnPhotonPlayerDisconnected", p);
 				break;
 			}
-			case "name":
-				if (room.TryGetValue((int)msg["id"], out PhotonPlayer named)) named.name = (string)msg["name"];
-				break;
 			case "ev":
 				HandleEvent((int)msg["from"], msg["data"].AsObject());
 				break;
@@ -250,11 +232,10 @@ public static class PhotonNetwork {
 		}
 	}
 
-	// Calls the method by name on every active behaviour, with the argument if it takes one, else without.
-	static void Callback(string name, object arg = null) {
+	// Calls the method by name on every active behaviour.
+	static void Callback(string name) {
 		foreach (UnityEngine.MonoBehaviour b in World.ActiveBehaviours().ToList()) {
-			if (b == null) continue;
-			if (arg == null || !Messages.Invoke(b, name, new object[] { arg })) Messages.Invoke(b, name, new object[0]);
+			if (b != null) Messages.Invoke(b, name, new object[0]);
 		}
 	}
 

@@ -2,15 +2,9 @@
 
 public class PhotonPlayer {
 	public readonly int ID;
-	public string name;
 
-	public PhotonPlayer(int id, string name) {
+	public PhotonPlayer(int id) {
 		ID = id;
-		this.name = name;
-	}
-
-	public override string ToString() {
-		return "#" + ID + " '" + name + "'";
 	}
 }
 
@@ -19,8 +13,6 @@ public enum PhotonTargets { All, AllBuffered, AllViaServer }
 public enum ClientState { ConnectingToMasterserver, ConnectedToMaster, Joining, Joined, Disconnected }
 
 public enum ConnectionState { Disconnected, Connecting, Connected }
-
-public enum DisconnectCause { ExceptionOnConnect }
 
 public class RoomOptions {
 	public byte MaxPlayers;

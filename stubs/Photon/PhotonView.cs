@@ -80,7 +80,7 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 	}
 }
 
-// Typed values on the wire: [code, value], code i/f/s/b/n, or "<code>[]" with a list of typed values.
+// Typed values on the wire: [code, value], code i/f/s/b/n.
 static class Wire {
 	internal static JsonArray Vec(Vector3 v) {
 		return new JsonArray(v.x, v.y, v.z);
@@ -108,10 +108,6 @@ static class Wire {
 		return a.Select(FromArg).ToArray();
 	}
 
-	static readonly Dictionary<string, Type> types = new Dictionary<string, Type> {
-		["i"] = typeof(int), ["f"] = typeof(float), ["s"] = typeof(string), ["b"] = typeof(bool), ["o"] = typeof(object)
-	};
-
 	static JsonArray Arg(object o) {
 		switch (o) {
 			case null: return new JsonArray("n", null);
@@ -119,10 +115,6 @@ static class Wire {
 			case float f: return new JsonArray("f", f);
 			case string s: return new JsonArray("s", s);
 			case bool b: return new JsonArray("b", b);
-			case Array arr:
-				string code = types.FirstOrDefault(t => t.Value == arr.GetType().GetElementType()).Key;
-				if (code == null) break;
-				return new JsonArray(code + "[]", Args(arr.Cast<object>().ToArray()));
 		}
 		throw new ArgumentException("RPC argument type not supported: " + o.GetType());
 	}
@@ -135,11 +127,7 @@ static class Wire {
 			case "i": return (int)v;
 			case "f": return (float)v;
 			case "s": return (string)v;
-			case "b": return (bool)v;
 		}
-		JsonArray items = v.AsArray();
-		Array arr = Array.CreateInstance(types[code.Substring(0, code.Length - 2)], items.Count);
-		for (int i = 0; i < items.Count; i++) arr.SetValue(FromArg(items[i]), i);
-		return arr;
+		return (bool)v;
 	}
 }

@@ -13,7 +13,6 @@ static class Server {
 		public StreamWriter Out;
 		public Room Room;
 		public int Actor;
-		public string Name = "";
 	}
 
 	class Room {
@@ -76,7 +75,7 @@ static class Server {
 		string op = (string)msg["op"];
 		if (op == "join" || op == "create") {
 			int max = (int)msg["max"];
-			c.Name = (string)msg["name"] ?? "";
+			string name = (string)msg["name"] ?? "";
 			Room r = op == "create" ? null : rooms.FirstOrDefault(x => (max == 0 || x.Max == max) && (x.Max == 0 || x.Members.Count < x.Max));
 			if (r == null && op == "join") {
 				Send(c, new JsonObject { ["op"] = "joinFailed" });
@@ -90,16 +89,11 @@ static class Server {
 			c.Actor = r.NextActor++;
 			r.Members.Add(c);
 			JsonArray players = new JsonArray();
-			foreach (Client m in r.Members) players.Add(new JsonObject { ["id"] = m.Actor, ["name"] = m.Name });
-			Console.WriteLine("actor " + c.Actor + " '" + c.Name + "' joined room " + r.Id + " (" + r.Members.Count + "/" + r.Max + ")");
-			Send(c, new JsonObject { ["op"] = "joined", ["created"] = op == "create", ["actor"] = c.Actor, ["players"] = players });
+			foreach (Client m in r.Members) players.Add(new JsonObject { ["id"] = m.Actor });
+			Console.WriteLine("actor " + c.Actor + " '" + name + "' joined room " + r.Id + " (" + r.Members.Count + "/" + r.Max + ")");
+			Send(c, new JsonObject { ["op"] = "joined", ["actor"] = c.Actor, ["players"] = players });
 			foreach (var e in r.Buffer) SendLine(c, e.line);
-			foreach (Client m in r.Members) if (m != c) Send(m, new JsonObject { ["op"] = "enter", ["id"] = c.Actor, ["name"] = c.Name });
-		}
-		else if (op == "name") {
-			c.Name = (string)msg["name"];
-			if (c.Room == null) return;
-			foreach (Client m in c.Room.Members) if (m != c) Send(m, new JsonObject { ["op"] = "name", ["id"] = c.Actor, ["name"] = c.Name });
+			foreach (Client m in r.Members) if (m != c) Send(m, new JsonObject { ["op"] = "enter", ["id"] = c.Actor });
 		}
 		else if (op == "ev" && c.Room != null) {
 			JsonNode data = msg["data"];

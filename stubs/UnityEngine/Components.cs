@@ -118,13 +118,6 @@ namespace UnityEngine
 				}
 				return list[0];
 			}
-			set
-			{
-				if (list.Length == 0)
-					list = new Material[1];
-				list[0] = value;
-				ownMaterial = true;
-			}
 		}
 	}
 

@@ -13,8 +13,7 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		public Coroutine StartCoroutine(string methodName) { return World.StartCoroutine(this, methodName, null, false); }
-		public Coroutine StartCoroutine(string methodName, object value) { return World.StartCoroutine(this, methodName, value, true); }
+		public Coroutine StartCoroutine(string methodName, object value) { return World.StartCoroutine(this, methodName, value); }
 
 		/// <summary>Stops every coroutine that this behaviour started under that name.</summary>
 		public void StopCoroutine(string methodName) { World.StopCoroutines(this, methodName); }

@@ -19,10 +19,8 @@ namespace UnityEngine
 			return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object obj) { World.Destroy(obj); }
@@ -37,8 +35,6 @@ namespace UnityEngine
 				root = root.parent;
 			root.gameObject.keep = true;
 		}
-
-		public static Object Instantiate(Object original) { return World.Instantiate(original, null, null); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -172,7 +168,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -189,7 +185,7 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component
 	{
@@ -284,11 +280,7 @@ namespace UnityEngine
 
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
 		{
-			Quaternion r = Quaternion.Euler(xAngle, yAngle, zAngle);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * r;
-			else
-				rotation = r * rotation;
+			localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 		}
 
 		public void LookAt(Transform target)

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public abstract class Collider : Component
 	{
 		public bool isTrigger { get; set; }
-		public Vector3 center { get; set; }
 
 		/// <summary>Half the box's size in local units.</summary>
 		internal abstract Vector3 Extents { get; }
@@ -16,7 +15,7 @@ namespace UnityEngine
 		internal void Bounds(out Vector3 min, out Vector3 max)
 		{
 			Vector3 scale = transform.lossyScale;
-			Vector3 mid = transform.position + Vector3.Scale(scale, center);
+			Vector3 mid = transform.position;
 			Vector3 half = Vector3.Scale(scale, Extents);
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 			min = mid - half;
@@ -35,12 +34,6 @@ namespace UnityEngine
 	{
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Vector3 Extents { get { return size * 0.5f; } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		internal override Vector3 Extents { get { return new Vector3(radius, radius, radius); } }
 	}
 
 	public class CharacterController : Collider

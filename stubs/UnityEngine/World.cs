@@ -85,7 +85,7 @@ namespace UnityEngine
 			return operation;
 		}
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -93,10 +93,8 @@ namespace UnityEngine
 			if (template == null || template.build == null)
 				throw new NotSupportedException("Instantiate: " + original.name + " is not a registered prefab");
 			GameObject copy = template.build();
-			if (position.HasValue)
-				copy.transform.position = position.Value;
-			if (rotation.HasValue)
-				copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			copy.name = template.name + "(Clone)";
 			return copy;
 		}
@@ -188,7 +186,7 @@ namespace UnityEngine
 			foreach (AsyncOperation operation in loading)
 				operation.progress = 1f;
 			loading.Clear();
-			SceneManager.RaiseLoaded(new Scene(name, sceneNames.IndexOf(name)), LoadSceneMode.Single);
+			SceneManager.RaiseLoaded(new Scene(sceneNames.IndexOf(name)), LoadSceneMode.Single);
 		}
 
 		/// <summary>Start for every enabled, not yet started behaviour on an active object; repeats for objects made meanwhile.</summary>
@@ -260,13 +258,13 @@ namespace UnityEngine
 				Safely(() => Messages.Invoke(c, "OnTriggerEnter", new object[] { other }));
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, object value, bool hasValue)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, object value)
 		{
 			var m = Messages.Find(owner.GetType(), name).FirstOrDefault(x => typeof(IEnumerator).IsAssignableFrom(x.ReturnType) && x.GetParameters().Length <= 1);
 			object[] args = null;
 			if (m != null && m.GetParameters().Length == 1)
 			{
-				if (!hasValue || !Messages.TryConvert(value, m.GetParameters()[0].ParameterType, out object arg))
+				if (!Messages.TryConvert(value, m.GetParameters()[0].ParameterType, out object arg))
 					m = null;
 				else
 					args = new[] { arg };
@@ -398,17 +396,15 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
-		public Scene(string name, int buildIndex)
+		public Scene(int buildIndex)
 		{
-			this.name = name;
 			this.buildIndex = buildIndex;
 		}
 
-		public string name { get; }
 		public int buildIndex { get; }
 	}
 
@@ -420,7 +416,6 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return World.RequestLoad(sceneName, true); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return World.RequestLoad(sceneName, true); }
 		public static void LoadScene(string sceneName) { World.RequestLoad(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { World.RequestLoad(sceneName); }
 
 		internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
 		internal static void ClearHandlers() { sceneLoaded = null; }
