@@ -145,8 +145,7 @@ public static class Commands {
 
 	// The object's name, with the root it belongs to when it is a part.
 	static string Owner(GameObject go) {
-		Transform root = go.transform;
-		while (root.parent != null) root = root.parent;
+		Transform root = go.transform.root;
 		return root == go.transform ? go.name : go.name + " of " + root.name;
 	}
 

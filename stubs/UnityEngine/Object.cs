@@ -30,10 +30,7 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go == null)
 				return;
-			Transform root = go.transform;
-			while (root.parent != null)
-				root = root.parent;
-			root.gameObject.keep = true;
+			go.transform.root.gameObject.keep = true;
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -257,6 +254,18 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+		}
+
+		/// <summary>The topmost transform above this one (itself when it has no parent).</summary>
+		public Transform root
+		{
+			get
+			{
+				Transform t = this;
+				while (t.parent != null)
+					t = t.parent;
+				return t;
+			}
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
