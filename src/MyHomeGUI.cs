@@ -116,6 +116,10 @@ public class MyHomeGUI : MonoBehaviour
                 window[5].SetActive(true);
                 shopManager.SendMessage("Hide_Dummy");
             }
+            else if (window[18].activeSelf == true || window[19].activeSelf == true || window[20].activeSelf == true)
+            {
+                Button_Shop_Close();
+            }
             else if (window[16].activeSelf == true)
             {
                 window[16].SetActive(false);

@@ -179,7 +179,8 @@ public class Online_Arena_GameManager : Photon.MonoBehaviour
             isGameStarted = false;
             if (PhotonNetwork.connectionState == ConnectionState.Disconnected)
             {
-                StopCoroutine("TimerCounter");
+                StopCoroutine("StartCounter");
+                StopCoroutine("CooldownCounter");
             }
         }
 

@@ -130,7 +130,10 @@ public class MenuTests {
 		Assert.DoesNotContain("window 4", s);
 		Assert.Equal(2, PlayerPrefs.GetInt("GraphicsLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FancyGraphics"));
-		Game.Do("press Game_Settings", "press Settings_Audio 1");
+		s = Play.Screen("press Game_Settings", "press Settings_Audio 1", "press Button_Close_Settings");
+		Assert.Contains("window 0", s);
+		Assert.DoesNotContain("window 1", s);
+		Assert.DoesNotContain("window 4", s);
 		World.LoadScene("01_MainMenu");
 		World.Step();
 		Assert.Contains("graphics: quality 1, effects on, sound off", Play.Screen());
