@@ -16,10 +16,10 @@ public class Minigame_2_Finish : MonoBehaviour {
 		if(other.tag == "Player") {
 			other.SendMessage("Stop");
 			// Obstacle hits also remove 10 each, so the prize is floored at 10.
-			if((int)dogPrize < 10) {
+			if(dogPrize < 10) {
 				dogPrize = 10;
 			}
-			miniManager.StopGame((int)dogPrize);
+			miniManager.StopGame(dogPrize);
 		}else{
 			other.SendMessage("Stop_AI");
 			dogPrize -= 10;

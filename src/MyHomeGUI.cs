@@ -505,8 +505,7 @@ public class MyHomeGUI : MonoBehaviour
     /// </summary>
     public void Button_Cyber_Dog_Reward()
     {
-        int _bank = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("PlayerMoney") + 100;
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PlayerMoney", _bank);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PlayerMoney", CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("PlayerMoney") + 100);
 
         window[12].SetActive(false);
     }

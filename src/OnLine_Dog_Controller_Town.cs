@@ -43,7 +43,7 @@ public class OnLine_Dog_Controller_Town : Photon.MonoBehaviour {
 				moveDir = new Vector3(hor, 0, ver);
 
 				if(moveDir != Vector3.zero) {
-					Quaternion aLookRotation = Quaternion.LookRotation(moveDir*1f);
+					Quaternion aLookRotation = Quaternion.LookRotation(moveDir);
 					transform.rotation = Quaternion.Slerp(transform.rotation,aLookRotation,Time.deltaTime * 16f);
 					m_CharacterController.Move(moveDir.normalized * Time.deltaTime * moveSpeed);
 					if(!m_Animator.GetBool("Run")) {

@@ -112,8 +112,7 @@ public class OnLine_Dog_Init : Photon.MonoBehaviour {
 	private void Bark() {
 		if(photonView.isMine) {
 			if(!GetComponent<AudioSource>().isPlaying) {
-				int num = 0;
-				photonView.RPC("DoBark",PhotonTargets.All,new object[]{num});
+				photonView.RPC("DoBark",PhotonTargets.All,new object[]{0});
 			} // if not already playing...
 		} // if is mine...
 	} // Bark()...

@@ -107,8 +107,7 @@ public class Online_Arena_PlayerInit : Photon.MonoBehaviour
         {
             if (!GetComponent<AudioSource>().isPlaying)
             {
-                int bark = 0;
-                photonView.RPC("DoBark", PhotonTargets.All, bark);
+                photonView.RPC("DoBark", PhotonTargets.All, 0);
             }
         }
     }

@@ -91,8 +91,7 @@ public class Online_Arena_ShowConnectionStatus : MonoBehaviour
 
     string GetTime()
     {
-        string seconds = Mathf.FloorToInt((Time.timeSinceLevelLoad)).ToString();
-        return seconds;
+        return Mathf.FloorToInt(Time.timeSinceLevelLoad).ToString();
     }
 
     string GetConnectingDots()

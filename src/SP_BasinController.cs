@@ -11,7 +11,7 @@ public class SP_BasinController : MonoBehaviour
     {
         // Loads the saved food at scene start; ApplyFood is also reachable by SendMessage to
         // switch food later.
-        ApplyFood((CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("AppliedFood"));
+        ApplyFood(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("AppliedFood"));
     }
 
     void ApplyFood(CodeStage.AntiCheat.ObscuredTypes.ObscuredInt fNum)

@@ -68,7 +68,7 @@ public class SP_DogController : MonoBehaviour {
 				// movement conditions
 				if (moveDir != Vector3.zero) {
 					// rotation
-					Quaternion rot = Quaternion.LookRotation(moveDir * 1.0f);
+					Quaternion rot = Quaternion.LookRotation(moveDir);
 					// A factor of 16 makes the turn close most of the angle within a few frames,
 					// so it looks quick but not instant.
 					transform.rotation = Quaternion.Slerp(transform.rotation, rot, Time.deltaTime * 16.0f);
@@ -180,7 +180,7 @@ public class SP_DogController : MonoBehaviour {
 	/// never calls it.
 	/// </summary>
 	private void   ApplySkin ( ObscuredInt fNum  ) {
-		(GetComponentInChildren<SkinnedMeshRenderer>()).material.SetTexture("_MainTex", Resources.Load<Texture>("DogFur/dog_"+fNum));
+		GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", Resources.Load<Texture>("DogFur/dog_"+fNum));
 		ObscuredPrefs.SetInt("DogColour", fNum);
 	}
 
@@ -219,12 +219,12 @@ public class SP_DogController : MonoBehaviour {
 	}
 
 	private void   WearCloth ( ObscuredInt clNum  ) {
-		(GetComponentInChildren<SkinnedMeshRenderer>()).material.SetTexture("_ClothTex", Resources.Load<Texture>("Clothes/Cloth_"+clNum));
+		GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_ClothTex", Resources.Load<Texture>("Clothes/Cloth_"+clNum));
 		ObscuredPrefs.SetInt("WearedCloth", clNum);
 	}
 
 	private void   WearSocks ( ObscuredInt sockNum  ) {
-		(GetComponentInChildren<SkinnedMeshRenderer>()).material.SetTexture("_SocksTex", Resources.Load<Texture>("Socks/Socks_"+sockNum));
+		GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_SocksTex", Resources.Load<Texture>("Socks/Socks_"+sockNum));
 		ObscuredPrefs.SetInt("WearedSocks", sockNum);
 	}
 
