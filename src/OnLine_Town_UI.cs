@@ -308,9 +308,9 @@ public class OnLine_Town_UI : MonoBehaviour
   		string dots = string.Empty;
   		// This cycles 0 to 3 dots, three steps per second. At 1.0 s, 3 % 4 = 3 gives "...". At 1.5
   		// s, 4.5 % 4 = 0.5 gives "".
-  		int x = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3 % 4);
+  		int dotsCount = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3 % 4);
 
-  		for(int i = 0; i < x; i++)
+  		for(int i = 0; i < dotsCount; i++)
   		{
    			dots += ".";
   		}

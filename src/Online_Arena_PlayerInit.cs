@@ -27,7 +27,7 @@ public class Online_Arena_PlayerInit : Photon.MonoBehaviour
     {
         if (photonView.isMine)
         {
-            int r = ObscuredPrefs.GetInt("DogColour");
+            int dogSkin = ObscuredPrefs.GetInt("DogColour");
             string dName = ObscuredPrefs.GetString("DogName");
             int age = ObscuredPrefs.GetInt("DogAge");
             int dLvl = ObscuredPrefs.GetInt("PlayerLevel");
@@ -38,7 +38,7 @@ public class Online_Arena_PlayerInit : Photon.MonoBehaviour
             int clothNum = ObscuredPrefs.GetInt("WearedCloth");
             int socksNum = ObscuredPrefs.GetInt("WearedSocks");
             int collarNum = ObscuredPrefs.GetInt("WearedCollar");
-            object[] data = { r, dName, age, dLvl, gender, hNum, gNum, wNum, clothNum, socksNum, collarNum};
+            object[] data = { dogSkin, dName, age, dLvl, gender, hNum, gNum, wNum, clothNum, socksNum, collarNum};
             photonView.RPC("SetMyDog", PhotonTargets.AllBuffered, data);
             PhotonNetwork.playerName = dName;
             if (oGM != null)
