@@ -7,7 +7,7 @@ using Xunit;
 public class HomeTests {
 	const string Dog = "SP_Dog_2(Clone)";
 
-	[Fact] // job 7
+	[Fact]
 	public void DogWalksByJoystickCameraFollowsAndObeysCommands() {
 		Play.Home();
 		Transform dog = Play.Find(Dog);
@@ -27,7 +27,7 @@ public class HomeTests {
 		Assert.DoesNotContain("Dashing", Play.Line(Play.Screen("wait 2.1"), Dog));
 	}
 
-	[Fact] // job 8
+	[Fact]
 	public void ActionSleepsByTheKennelAndEatsByTheBasin() {
 		Play.Home(() => {
 			ObscuredPrefs.SetFloat("DogEndurance", 40);
@@ -47,26 +47,26 @@ public class HomeTests {
 		Assert.Equal(1f, Play.Num(s, "dogBar 1"));
 	}
 
-	[Fact] // job 9
+	[Fact]
 	public void StatsDecayLevelIsShownAndAgeGrowsOnItsTimer() {
 		Play.Home(() => {
 			ObscuredPrefs.SetInt("PlayerLevel", 4);
 			ObscuredPrefs.SetFloat("AgeTimer", 5);
 		});
-		string[] a = Play.Screen();
-		Assert.Contains("label 15: Level: 4", a);
-		Assert.Contains("label 16: Age: 1", a);
-		string[] b = Play.Screen("wait 10");
-		Assert.InRange(Play.Num(a, "dogBar 1") - Play.Num(b, "dogBar 1"), 0.04f, 0.06f);
-		Assert.InRange(Play.Num(a, "dogBar 2") - Play.Num(b, "dogBar 2"), 0.01f, 0.03f);
-		Assert.InRange(Play.Num(a, "dogBar 3") - Play.Num(b, "dogBar 3"), 0.07f, 0.09f);
-		Assert.Contains("label 16: Age: 2", b);
+		string[] before = Play.Screen();
+		Assert.Contains("label 15: Level: 4", before);
+		Assert.Contains("label 16: Age: 1", before);
+		string[] after = Play.Screen("wait 10");
+		Assert.InRange(Play.Num(before, "dogBar 1") - Play.Num(after, "dogBar 1"), 0.04f, 0.06f);
+		Assert.InRange(Play.Num(before, "dogBar 2") - Play.Num(after, "dogBar 2"), 0.01f, 0.03f);
+		Assert.InRange(Play.Num(before, "dogBar 3") - Play.Num(after, "dogBar 3"), 0.07f, 0.09f);
+		Assert.Contains("label 16: Age: 2", after);
 		Assert.Equal(2, ObscuredPrefs.GetInt("DogAge"));
 		Game.Do("press Button_Show_Menu", "press Button_Go_Main_Menu");
 		Assert.InRange(ObscuredPrefs.GetFloat("AgeTimer"), 2390f, 2399f);
 	}
 
-	[Fact] // job 10
+	[Fact]
 	public void ShopPreviewsEightCategoriesWithPricesAndNavigatesBack() {
 		Play.Home();
 		ObscuredPrefs.SetInt("PlayerMoney", 500);
@@ -97,7 +97,7 @@ public class HomeTests {
 		Assert.Contains("window 9", s);
 	}
 
-	[Fact] // job 11
+	[Fact]
 	public void BarberSellsSkinsAndTrails() {
 		Play.Home(() => ObscuredPrefs.SetInt("PlayerMoney", 200));
 		string[] s = Play.Screen("press Button_Cyber_Dog_Reward", "press Button_Show_Menu", "press Button_Barber_Open", "wait 0.2", "press Button_Barber_Skins",
@@ -120,7 +120,7 @@ public class HomeTests {
 		Assert.DoesNotContain("window 10", s);
 	}
 
-	[Fact] // job 12
+	[Fact]
 	public void CaughtCyberDogGivesOneHundredMoney() {
 		Play.Home(() => ObscuredPrefs.SetInt("PlayerMoney", 10));
 		Assert.Contains("[Moving]", Play.Line(Play.Screen("wait 0.1"), "SP_Dog_Cyber(Clone)"));
@@ -132,7 +132,7 @@ public class HomeTests {
 		Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("LastDay"));
 	}
 
-	[Fact] // job 13
+	[Fact]
 	public void NeighbourDogWandersHouseIsDressedAndHeadgearTurns() {
 		Play.Home();
 		Transform neighbour = Play.Find("SP_NeighbourDog_0(Clone)");
@@ -148,7 +148,7 @@ public class HomeTests {
 		Assert.StartsWith("Wall_0", house[2].name);
 	}
 
-	[Fact] // job 13
+	[Fact]
 	public void BannerHidesFor45SecondsAndMenusLeadBackToMainMenu() {
 		Play.Home();
 		Assert.DoesNotContain("window 9", Play.Screen("press Button_Banner_Hide", "wait 44"));
@@ -168,7 +168,7 @@ public class HomeTests {
 		Assert.Contains("window 9", s);
 	}
 
-	[Fact] // job 14
+	[Fact]
 	public void PortalAsksAndYesLoadsTheTown() {
 		Play.Home();
 		string[] s = Play.Screen("joystick 0 -1", "wait 1.7", "joystick 0 0");

@@ -45,7 +45,7 @@ static class Play {
 }
 
 public class MenuTests {
-	[Fact] // job 1
+	[Fact]
 	public void IntroOpensMainMenuAfterThreeSecondsKeepingStats() {
 		Game.Start("00_Intro");
 		Assert.Contains("scene: 00_Intro", Play.Screen("wait 2.8"));
@@ -55,7 +55,7 @@ public class MenuTests {
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<DogStats>());
 	}
 
-	[Fact] // job 2
+	[Fact]
 	public void NewDogIsCreatedStepByStepAndPlayedAtHome() {
 		Game.Start("00_Intro");
 		Assert.Contains("window 6", Play.Screen("wait 3.2", "press Game_New"));
@@ -75,7 +75,7 @@ public class MenuTests {
 		Assert.Equal("Rex", ObscuredPrefs.GetString("DogName"));
 	}
 
-	[Fact] // job 3
+	[Fact]
 	public void ContinueShowsTheSavedDogDressedAndItsKennelThenLoadsHome() {
 		Play.Menu(() => {
 			ObscuredPrefs.SetInt("DogExist", 1);
@@ -96,7 +96,7 @@ public class MenuTests {
 		Assert.Contains("scene: 02_MyHome", Play.Screen("wait 0.1"));
 	}
 
-	[Fact] // job 4
+	[Fact]
 	public void NewGameWithASavedDogWarnsThenDeletesItAndResetsTheKennel() {
 		Play.Menu(() => {
 			ObscuredPrefs.SetInt("DogExist", 1);
@@ -117,7 +117,7 @@ public class MenuTests {
 		Assert.NotNull(Play.Find("Kennel_0(Clone)"));
 	}
 
-	[Fact] // job 5
+	[Fact]
 	public void SettingsSetGraphicsAndSoundAndAreSaved() {
 		Play.Menu(() => { });
 		string[] s = Play.Screen("press Game_Settings", "press Settings_Graphics 1", "press Settings_Audio 1");
@@ -139,7 +139,7 @@ public class MenuTests {
 		Assert.Contains("graphics: quality 1, effects on, sound off", Play.Screen());
 	}
 
-	[Fact] // job 6
+	[Fact]
 	public void BackButtonQuitQuestionQuitRateAndRewardRays() {
 		Play.Menu(() => { });
 		Assert.Contains("window 0", Play.Screen("press Game_New", "key Escape", "wait 0.03"));

@@ -1,4 +1,4 @@
-// Jobs 15-17 (the three mini-games) and the prize, indicator and edge rules they rest on.
+// The three mini-games and the prize, indicator and edge rules they rest on.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -44,7 +44,7 @@ public class MinigameTests {
 		return m;
 	}
 
-	[Fact] // job 15
+	[Fact]
 	public void Minigame0_TimedTapsRaceToTheFinish() {
 		Assert.Contains("Minigame_Dog_2(Clone) at (0.0, 0.0, 2.0)", Load("04_Minigame_0"));
 		Assert.Contains("label 1: 2", Game.Do("press Button_Start", "wait 1.5", "show"));
@@ -58,7 +58,7 @@ public class MinigameTests {
 		Assert.Contains("scene: 02_MyHome", Game.Do("press Button_Quit_Yes", "wait 1", "show"));
 	}
 
-	[Fact] // job 16
+	[Fact]
 	public void Minigame1_TouchesKeepTheBalanceUntilTheDogFalls() {
 		Assert.Contains("indicator: 50.0", Load("04_Minigame_1"));
 		Assert.Contains("[Standing]", Game.Do("press Button_Start", "wait 4.2", "show"));
@@ -74,7 +74,7 @@ public class MinigameTests {
 		Assert.Contains("scene: 02_MyHome", Game.Show());
 	}
 
-	[Fact] // job 17
+	[Fact]
 	public void Minigame2_TouchesSwitchLanesOnTheRunToTheFinish() {
 		Assert.Contains("Minigame_Dog_2(Clone) at (0.0, 0.0, 0.5)", Load("04_Minigame_2"));
 		Assert.Contains("label 1: 0", Game.Do("press Button_Start", "wait 3.5", "show"));

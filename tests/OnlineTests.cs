@@ -1,4 +1,4 @@
-// Jobs 18 and 19: the online town and arena on the stand-in server; the other player runs as its own process.
+// The online town and arena on the stand-in server; the other player runs as its own process.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -77,7 +77,7 @@ public class OnlineTests {
 		}
 	}
 
-	[Fact] // job 18
+	[Fact]
 	public void OnlineTown() {
 		Environment.SetEnvironmentVariable("PHOTON_SERVER", "127.0.0.1:1");
 		Game.Start("03_OnLine_2");
@@ -123,7 +123,7 @@ public class OnlineTests {
 		}
 	}
 
-	[Fact] // job 18: the chat refuses bad words and empty messages
+	[Fact] // the chat refuses bad words and empty messages
 	public void ChatChecks() {
 		using (new ServerProcess()) {
 			Open("03_OnLine_2", "Rex");
@@ -143,7 +143,7 @@ public class OnlineTests {
 		}
 	}
 
-	[Fact] // job 19
+	[Fact]
 	public void OnlineArena() {
 		using (new ServerProcess())
 		using (OtherPlayer bo = new OtherPlayer("Bo", ToArena)) {
@@ -170,7 +170,7 @@ public class OnlineTests {
 		}
 	}
 
-	[Fact] // job 19: quit question, cancel, confirm timeout, opponent left
+	[Fact] // quit question, cancel, confirm timeout, opponent left
 	public void ArenaLeaving() {
 		Environment.SetEnvironmentVariable("PHOTON_SERVER", "127.0.0.1:1");
 		Game.Start("03_OnLine_1");
@@ -200,7 +200,7 @@ public class OnlineTests {
 		}
 	}
 
-	[Fact] // job 19: each pair of hand signs, as the second player sees it
+	[Fact] // each pair of hand signs, as the second player sees it
 	public void HandSignOutcomes() {
 		Game.Start("03_OnLine_1");
 		Online_Arena_GameManager gm = Find<Online_Arena_GameManager>();
