@@ -43,11 +43,11 @@ public static partial class Scenes {
 		Put(gui.gImages, p[3], 0);
 		Put(gui.gImages, p[4], 1);
 		gui.imageSpr = new Sprite[4];
-		for (int i = 0; i < 4; i++) gui.imageSpr[i] = Resources.Load<Sprite>("Sprites/Sign_" + i);
+		for (int i = 0; i < gui.imageSpr.Length; i++) gui.imageSpr[i] = Resources.Load<Sprite>("Sprites/Sign_" + i);
 
 		gui.toggleGroup = p[2].AddComponent<ToggleGroup>();
 		gui.toggleButtons = new Toggle[3];
-		for (int i = 0; i < 3; i++) gui.toggleButtons[i] = Make.Obj("toggleButtons " + i, p[2].transform).AddComponent<Toggle>();
+		for (int i = 0; i < gui.toggleButtons.Length; i++) gui.toggleButtons[i] = Make.Obj("toggleButtons " + i, p[2].transform).AddComponent<Toggle>();
 
 		gui.ConfCircle = Make.Images("ConfCircle", 2, p[9].transform);
 		gui.ConfCircleSprite = Resources.Load<Sprite>("Sprites/ConfCircle");
@@ -78,7 +78,7 @@ public static partial class Scenes {
 		// 6 bad-word warning.
 		GameObject[] w = new GameObject[7];
 		Window(w, 0, root, true);
-		for (int i = 1; i < 7; i++) Window(w, i, root, false);
+		for (int i = 1; i < w.Length; i++) Window(w, i, root, false);
 		ui.window = w;
 
 		Text[] l = Make.Labels("label", 16, root);
@@ -115,6 +115,6 @@ public static partial class Scenes {
 
 		ui.parkDirTextMesh = new TextMesh[3];
 		Vector3[] signs = { new Vector3(-8f, 1f, 0f), new Vector3(8f, 1f, 0f), new Vector3(0f, 1f, 16f) };
-		for (int i = 0; i < 3; i++) ui.parkDirTextMesh[i] = WorldText("parkDirTextMesh " + i, signs[i]);
+		for (int i = 0; i < ui.parkDirTextMesh.Length; i++) ui.parkDirTextMesh[i] = WorldText("parkDirTextMesh " + i, signs[i]);
 	}
 }

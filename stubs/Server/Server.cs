@@ -25,7 +25,7 @@ static class Server {
 
 	static readonly object gate = new object();
 	static readonly List<Room> rooms = new List<Room>();
-	static int live, roomCount;
+	static int live, lastRoomId;
 
 	static void Main(string[] args) {
 		int port = 5055, maxCcu = int.MaxValue;
@@ -82,7 +82,7 @@ static class Server {
 				return;
 			}
 			if (r == null) {
-				r = new Room { Id = ++roomCount, Max = max };
+				r = new Room { Id = ++lastRoomId, Max = max };
 				rooms.Add(r);
 			}
 			c.Room = r;

@@ -205,7 +205,7 @@ namespace UnityEngine
 		/// <summary>From min up to but not including max (min when the range is empty).</summary>
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 
-		/// <summary>Between a and b, whichever is larger.</summary>
+		/// <summary>Between a and b, in either order.</summary>
 		public static float Range(float a, float b) { return a + (b - a) * (float)rng.NextDouble(); }
 	}
 }
